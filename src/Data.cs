@@ -1,0 +1,9 @@
+namespace SVMReportingTool
+{
+    /// <summary>
+    /// Base class of the records read from the service.
+    /// </summary>
+    class Data
+    {
+    }
+}
