@@ -82,14 +82,14 @@ namespace SVMReportingTool
 
         /// <summary>
         /// The concatenation order fixes the column positions, so reordering it shifts every later
-        /// column. Values are joined without quoting. A null field such as group_name, which Init
+        /// column. Free-text values go through Quote. A null field such as group_name, which Init
         /// leaves unset, adds nothing between its commas.
         /// </summary>
         public override string ToString()
         {
             return
                 partiton_id + "," +
-                direct_download + "," +
+                Quote(direct_download) + "," +
                 num_eol.ToString() + "," +
                 num_hosts.ToString() + "," +
                 num_insecure.ToString() + "," +
@@ -97,17 +97,27 @@ namespace SVMReportingTool
                 num_patched.ToString() + "," +
                 product_id + "," +
                 group_name + "," +
-                product_name + "," +
+                Quote(product_name) + "," +
                 soft_type + "," +
-                secure_version + "," +
-                vendor_name + "," +
+                Quote(secure_version) + "," +
+                Quote(vendor_name) + "," +
                 vuln_criticality + "," +
                 vuln_cvss3_score + "," +
                 vuln_cvss_score + "," +
-                vuln_cvss_score_all + "," +
+                Quote(vuln_cvss_score_all) + "," +
                 vuln_threat_score + "," +
-                vuln_id + "," +
-                vuln_title;
+                Quote(vuln_id) + "," +
+                Quote(vuln_title);
+        }
+
+        /// <summary>
+        /// Encloses value in double quotes, doubling each quote inside, when it holds a comma, quote
+        /// or line break; any other value, null too, is returned as it is.
+        /// </summary>
+        static string Quote(string value)
+        {
+            return value == null || value.IndexOfAny(new[] { ',', '"', '\r', '\n' }) < 0 ?
+                value : "\"" + value.Replace("\"", "\"\"") + "\"";
         }
     }
 }

@@ -31,14 +31,16 @@ namespace SVMReportingTool.Tests
         public void WritesOneLinePerItemInFileOrder()
         {
             var (code, output, error) = Run("{'us-east':[" + Item("p2", "5") + "," + Item("p1", "'6'") +
-                "],'eu-west':[" + Item("p3", "7") + "]}");
+                "],'eu-west':[" + Item("p3", "7").Replace("'pn'", "'Viewer, Pro'")
+                .Replace("'vt'", "'A \"B\", C'") + "]}");
 
             Assert.Equal(0, code);
             Assert.Equal("", error);
             Assert.Equal(
                 "us-east,dl,1,5,2,3,4,p2,,pn,st,sv,vn,vc,c3,cs,ca,ts,vi,vt\n" +
                 "us-east,dl,1,6,2,3,4,p1,,pn,st,sv,vn,vc,c3,cs,ca,ts,vi,vt\n" +
-                "eu-west,dl,1,7,2,3,4,p3,,pn,st,sv,vn,vc,c3,cs,ca,ts,vi,vt\n", output);
+                "eu-west,dl,1,7,2,3,4,p3,,\"Viewer, Pro\",st,sv,vn,vc,c3,cs,ca,ts,vi,\"A \"\"B\"\", C\"\n",
+                output);
         }
 
         [Fact]
