@@ -76,10 +76,6 @@ namespace SVMReportingTool
             vuln_title = item.vuln_title.ToString();
         }
 
-
-
-
-
         /// <summary>
         /// The concatenation order fixes the column positions, so reordering it shifts every later
         /// column. Free-text values go through Quote. A null field such as group_name, which Init
